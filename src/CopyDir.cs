@@ -50,7 +50,7 @@ namespace MyCopyWin
 				string cpSrcFile=srcFile;
 				string cpDstFile=dstDir;
 
-				cpDstFile+=srcFile.Substring(srcDirLen);
+				cpDstFile=Path.Combine(cpDstFile,srcFile.Substring(srcDirLen).TrimStart(Path.DirectorySeparatorChar,Path.AltDirectorySeparatorChar));
 				string dstFileDir=Path.GetDirectoryName(cpDstFile);
 				
 				if(!Directory.Exists(dstFileDir)){

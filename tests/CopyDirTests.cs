@@ -67,7 +67,8 @@ namespace MyCopyWin
 			Put(src,Path.Combine("sub","c.dat"),"src",oldTime);
 			Put(dst,"a.txt","dst",newTime);
 
-			Exec(Input(src,dst,InputInfo.EXT_MODE_NONE,""));
+			// コピー元の末尾の区切り文字はコピー先のパスに影響しない
+			Exec(Input(src+Path.DirectorySeparatorChar,dst,InputInfo.EXT_MODE_NONE,""));
 
 			Assert.Equal(new[]{"a.txt",Path.Combine("sub","c.dat")},Copied());
 			Assert.Equal("src",File.ReadAllText(Path.Combine(dst,"a.txt")));
