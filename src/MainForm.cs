@@ -458,6 +458,8 @@ namespace MyCopyWin
 				Ext1Txt.Text="";
 				Ext2Txt.Text=ii.ExtText;
 			}
+			Ext1Txt.Enabled=Ext1Rdo.Checked;
+			Ext2Txt.Enabled=Ext2Rdo.Checked;
 		}
 
 		private void MainForm_Shown(object sender, System.EventArgs e)
