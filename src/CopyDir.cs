@@ -48,9 +48,7 @@ namespace MyCopyWin
 				bool copyFlag=true;
 				
 				string cpSrcFile=srcFile;
-				string cpDstFile=dstDir;
-
-				cpDstFile=Path.Combine(cpDstFile,srcFile.Substring(srcDirLen).TrimStart(Path.DirectorySeparatorChar,Path.AltDirectorySeparatorChar));
+				string cpDstFile=Path.Combine(dstDir,srcFile.Substring(srcDirLen).TrimStart(Path.DirectorySeparatorChar,Path.AltDirectorySeparatorChar));
 				string dstFileDir=Path.GetDirectoryName(cpDstFile);
 				
 				if(!Directory.Exists(dstFileDir)){
