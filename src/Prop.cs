@@ -28,8 +28,7 @@ namespace MyCopyWin
 			init.Columns.Add("ExtMode",Type.GetType("System.Int32"));
 			init.Columns.Add("ExtText",Type.GetType("System.String"));
 
-			DataRowCollection cols=init.Rows;
-			cols.Add(new object[]{ii.CopySrcDir,ii.CopyDstDir,ii.SubDirFlag,ii.CopyMode,ii.ExtMode,ii.ExtText});
+			init.Rows.Add(new object[]{ii.CopySrcDir,ii.CopyDstDir,ii.SubDirFlag,ii.CopyMode,ii.ExtMode,ii.ExtText});
 
 			StreamWriter wr=new StreamWriter(fileName,false,Encoding.GetEncoding("Shift_JIS"));
 
